@@ -1,0 +1,23 @@
+using System;
+using TELVOVIO.BPOCmss.DAL;
+using TELVOVIO.BPOCmss.DML;
+ 
+namespace TELVOVIO.BPOCmss.BLL
+{
+    public class BoRegraComissaoSubLog
+    {
+ 
+        public RegraComissaoSubLogs ListarLogs(int pIdRegraSub)
+        {
+            DispatcheRegraComissaoSubLog dispatcher = new DispatcheRegraComissaoSubLog();
+            RegraComissaoSubLogs logs = dispatcher.ConsultarLogs(pIdRegraSub);
+            return logs;
+        }
+ 
+        public void IncluirLog(int pRCSID, DateTime pRCSLDATA, string pRCSLUSUARIO, string pRCSLCAMPO, string pRCSLANTERIOR, string pRCSLNOVO)
+        {
+            DispatcheRegraComissaoSubLog dispatcher = new DispatcheRegraComissaoSubLog();
+            dispatcher.IncluirLog(pRCSID, pRCSLDATA, pRCSLUSUARIO, pRCSLCAMPO, pRCSLANTERIOR, pRCSLNOVO);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using TELVOVIO.BPOCmss.DAL;
+using TELVOVIO.BPOCmss.DML;
+using TELVOVIO.BPOCmss.DML.TiposCmss;
+using System;
+
+namespace TELVOVIO.BPOCmss.BLL
+{
+    public class BoFechamento
+    {        
+        public void FecharComissao(DateTime pDataFechamento)
+        {           
+            var dispComissao = new DispatcherFechamento();
+
+            dispComissao.FecharComissao(pDataFechamento);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace TELVOVIO.BPOCmss.DML
+{
+    public class ParametrosComissao
+    {
+        public DateTime DataUltimoFechamento { get; set; }
+    }
+}
