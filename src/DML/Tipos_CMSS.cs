@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace TELVOVIO.BPOCmss.DML
 {
-    public class TiposCmss
+    public static class TiposCmss
     {
         public enum TipoRegraCalculo
         {
@@ -130,7 +130,7 @@ namespace TELVOVIO.BPOCmss.DML
             return retorno;
         }
 
-        public static String ConverterTipoBackOffice(TipoBackOffice pEnum)
+        public static String ConverterTipoBackOffice(this TipoBackOffice pEnum)
         {
             String retorno = String.Empty;
 
@@ -165,7 +165,7 @@ namespace TELVOVIO.BPOCmss.DML
             return retorno;
         }
 
-        public static String ConverterStatus(Status pStatus)
+        public static String ConverterStatus(this Status pStatus)
         {
             String retorno = String.Empty;
 
@@ -391,7 +391,7 @@ namespace TELVOVIO.BPOCmss.DML
             Substabelecido = 2
         }
 
-        public static String ConverterTipoComissionado(TipoComissionado pTipoComissionado)
+        public static String ConverterTipoComissionado(this TipoComissionado pTipoComissionado)
         {
             String retorno = String.Empty;
 
@@ -403,7 +403,7 @@ namespace TELVOVIO.BPOCmss.DML
             return retorno;
         }
 
-        public static TipoComissionado ConverterTipoComissionado(String pTipoComissionado)
+        public static TipoComissionado ConverterTipoComissionado(this String pTipoComissionado)
         {
             TipoComissionado retorno = TipoComissionado.Nenhum;
 
@@ -470,7 +470,7 @@ namespace TELVOVIO.BPOCmss.DML
             PorOperacao = 2
         }
 
-        public static TipoFechamentoComissao ConverterTipoFechamentoComissao(String pTipoFechamento)
+        public static TipoFechamentoComissao ConverterTipoFechamentoComissao(this String pTipoFechamento)
         {
             TipoFechamentoComissao retorno = TipoFechamentoComissao.NaoDefinido;
 

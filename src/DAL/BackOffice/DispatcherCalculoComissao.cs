@@ -1,6 +1,5 @@
 using System;
 using TELVOVIO.BPOCmss.DML;
-using TELVOVIO.BPOPadrao.DML;
 
 namespace TELVOVIO.BPOCmss.DAL
 {

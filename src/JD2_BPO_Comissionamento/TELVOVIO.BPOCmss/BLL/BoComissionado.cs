@@ -6,7 +6,7 @@ using TELVOVIO.Modelos.QITech.Pix;
 using TELVOVIO.BPOPadrao.Interfaces;
 using TELVOVIO.BPOCmss.DAL;
 using TELVOVIO.BPOCmss.DML;
-using TELVOVIO.BPOCmss.DML.TiposCmss;
+using static TELVOVIO.BPOCmss.DML.TiposCmss;
 using System;
 
 namespace TELVOVIO.BPOCmss.BLL

@@ -1,6 +1,6 @@
 using TELVOVIO.BPOCmss.DAL;
 using TELVOVIO.BPOCmss.DML;
-using TELVOVIO.BPOCmss.DML.TiposCmss;
+using static TELVOVIO.BPOCmss.DML.TiposCmss;
 using System;
 
 namespace TELVOVIO.BPOCmss.BLL

@@ -1,6 +1,6 @@
 using TELVOVIO.BPOCmss.DAL;
 using TELVOVIO.BPOCmss.DML;
-using TELVOVIO.BPOCmss.DML.TiposCmss;
+using static TELVOVIO.BPOCmss.DML.TiposCmss;
 using TELVOVIO.Modelos.QITech.Pix;
 using TELVOVIO.Modulos.DML;
 using TELVOVIO.Util;
@@ -44,9 +44,9 @@ namespace TELVOVIO.BPOCmss.BLL
             }
 
             var pagamento = new PagamentoComissao(
-                    pagamentoCodigoComissionado: _cacheComissionados.FirstOrDefault(c => c.CodigoComissionado == pComissao.CodigoComissionado).CodigoComissionado,
-                    pagamentoValor: pComissao.ValorLiquido,
-                    pagamentoUsuarioResponsavel: pUsuarioResponsavel
+                    pCodigoComissionado: _cacheComissionados.FirstOrDefault(c => c.CodigoComissionado == pComissao.CodigoComissionado).CodigoComissionado,
+                    pValorPagamento: pComissao.ValorLiquido,
+                    pUsuarioResponsavel: pUsuarioResponsavel
                     );
 
             RegistrarPagamento(pagamento, pComissao.DataDeFechamento);
@@ -66,8 +66,8 @@ namespace TELVOVIO.BPOCmss.BLL
 
             var pagamento = PagamentoComissao.NewPagamentoQI(
                     pCodigoComissionado: pComissao.CodigoComissionado,
-                    pagamentoValor: pComissao.ValorLiquido,
-                    pagamentoUsuarioResponsavel: pUsuarioResponsavel
+                    pValorPagamento: pComissao.ValorLiquido,
+                    pUsuarioResponsavel: pUsuarioResponsavel
                     );
 
             requestTransferManual = new RequestTransferManual

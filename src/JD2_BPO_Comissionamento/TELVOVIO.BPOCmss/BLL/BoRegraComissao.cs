@@ -3,7 +3,7 @@ using System.Data;
 using TELVOVIO.Modulos.DML;
 using TELVOVIO.BPOCmss.DAL;
 using TELVOVIO.BPOCmss.DML;
-using TELVOVIO.BPOCmss.DML.TiposCmss;
+using static TELVOVIO.BPOCmss.DML.TiposCmss;
 
 namespace TELVOVIO.BPOCmss.BLL
 {
