@@ -33,6 +33,33 @@ namespace TELVOVIO.BPOCmss.Tests
             return bo.ConsultarComissionado_ListaPaginada(nome, "", TiposCmss.TipoComissionado.Nenhum, TiposCmss.Status.NaoDefinido, 0, 10).Single();
         }
 
+        public static RegraComissaoTabela Tabela(int pCodigoBackOffice, int pCodigoPromotora = 0, string pCodigoTabela = "")
+        {
+            return new RegraComissaoTabela { CodigoBackOffice = pCodigoBackOffice, CodigoPromotora = pCodigoPromotora, NomePromotora = "Promotora",
+                NomeEmpregador = "Empregador", CodigoTabela = pCodigoTabela, NomeTabela = "Tabela " + pCodigoTabela };
+        }
+
+        public static RegraComissaoDetalhe Detalhe(TiposCmss.TipoCalculoComissao pTipo, double pValor,
+            TiposCmss.TipoValorRegraComissao pTipoValor = TiposCmss.TipoValorRegraComissao.Porcentagem,
+            int pPrazoIni = 0, int pPrazoFim = 0, double pFaixaIni = 0, double pFaixaFim = 0)
+        {
+            return new RegraComissaoDetalhe { TipoCalculo = pTipo, ValorRegraComissao = pValor, TipoValorRegraComissao = pTipoValor,
+                PrazoInicial = pPrazoIni, PrazoFinal = pPrazoFim, TaxaInicial = pFaixaIni, TaxaFinal = pFaixaFim };
+        }
+
+        /// <summary>
+        /// Inclui uma regra vigente de ontem a amanhã (com código 0, o próximo) e devolve a versão ativa
+        /// </summary>
+        public static RegraComissao NovaRegra(int pCodigoBackOffice, RegraComissaoTabela pTabela, params RegraComissaoDetalhe[] pDetalhes)
+        {
+            string nome = Unico("Regra");
+            var bo = new BoRegraComissao();
+            bo.IncluirRegraComissao(0, pCodigoBackOffice, nome, new RegraComissaoTabelas { pTabela }, new RegraComissaoDetalhes(pDetalhes.ToList()),
+                "teste", DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1));
+            int codigo = bo.ConsultarRegraComissao_ListaPaginada(nome, 'T', 0, 10).Single().CodigoRegra;
+            return bo.ConsultarRegraComissao(codigo);
+        }
+
         public static CmssPromotoras Promotoras(int pCodigoBackOffice, params int[] pCodigosPromotora)
         {
             return new CmssPromotoras(pCodigosPromotora.Select(p => new CmssPromotora
