@@ -354,4 +354,247 @@ BEGIN
     FROM tb_jd_cmss_td0362_regra_comissionado_sub_log WHERE RCSID = pRsId ORDER BY RCSLDATA, RCSLID;
 END//
 
+-- ===================================================================== Comissões
+-- CCSTATUS: 'A' awaiting baixa (PMT linear), 'L' released, 'X' cancelled. 1900-01-01 = not yet.
+-- CCIDESTORNO: on a debit added by a cancel, the entry it reverses.
+CREATE TABLE tb_jd_cmss_comissao (
+  CCID         INT AUTO_INCREMENT PRIMARY KEY,
+  CCCODCOM     INT NOT NULL REFERENCES tb_jd_cmss_comissionado (CMCODCOM),
+  CCNRPROP     INT NOT NULL DEFAULT 0,
+  CCNROPER     VARCHAR(30),
+  CCNRPARC     INT NOT NULL DEFAULT 0,
+  CCCODREGRA   INT NOT NULL DEFAULT 0,
+  CCNRSEQ      INT NOT NULL DEFAULT 0,
+  CCCODBACK    INT NOT NULL DEFAULT 0,
+  CCIDREGRA    INT NOT NULL DEFAULT 0,
+  CCIDREGRATAB INT NOT NULL DEFAULT 0,
+  CCTPCALC     INT NOT NULL DEFAULT 0,
+  CCPRCCMSS    DECIMAL(15,4) NOT NULL DEFAULT 0,
+  CCBASECALC   DECIMAL(15,2) NOT NULL DEFAULT 0,
+  CCVLRCMSS    DECIMAL(15,2) NOT NULL DEFAULT 0,
+  CCDTCALC     DATETIME NOT NULL,
+  CCDTAGEND    DATETIME NOT NULL DEFAULT '1900-01-01',
+  CCDTFECH     DATETIME NOT NULL DEFAULT '1900-01-01',
+  CCTPVLR      CHAR(1) NOT NULL DEFAULT 'C',
+  CCTPLANC     CHAR(1) NOT NULL DEFAULT 'A',
+  CCOBS        VARCHAR(500),
+  CCNOMECLI    VARCHAR(100),
+  CCCPFCLI     VARCHAR(20),
+  CCDTPGTO     DATETIME NOT NULL DEFAULT '1900-01-01',
+  CCIDPGTO     INT NOT NULL DEFAULT 0,
+  CCSTATUS     CHAR(1) NOT NULL,
+  CCIDESTORNO  INT NOT NULL DEFAULT 0
+)//
+
+CREATE TABLE tb_jd_cmss_parametros (
+  PCDTFECH DATETIME NOT NULL
+)//
+
+INSERT INTO tb_jd_cmss_parametros (PCDTFECH) VALUES ('1900-01-01')//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_CALCULAR_COMISSAO_V7(pCodBackOffice INT, pCodPromotora INT, pCodEmpregador INT,
+  pTipoProposta INT, pNumeroProposta INT, pDtCadastroProposta DATETIME, pCodTabela VARCHAR(20),
+  pValorFinanciado DECIMAL(15,2), pValorLiquido DECIMAL(15,2), pPrazo INT, pTaxaAP DECIMAL(15,4))
+BEGIN
+  SELECT x.*, IF(x.RDTPVLRCMSS = 'V', x.RDVLRCMSS, ROUND(x.BASECALCCMSS * x.RDVLRCMSS / 100, 2)) AS VALOR_COMISSAO
+    FROM (SELECT r.RCCODREGRA, r.RCNOMEREGRA, r.RCNRSEQ, r.RCCODBACK, d.RDID,
+                 (SELECT MIN(t.RTID) FROM tb_jd_cmss_regra_comissao_tabela t
+                   WHERE t.RTCODREGRA = r.RCCODREGRA AND t.RTNRSEQ = r.RCNRSEQ
+                     AND t.RTCODPROM IN (0, pCodPromotora) AND t.RTCODEMPR IN (0, pCodEmpregador)
+                     AND t.RTTPPROP IN (0, pTipoProposta) AND t.RTCODTAB IN ('', IFNULL(pCodTabela, ''))) AS RTID,
+                 d.RDTPCALC, d.RDVLRCMSS, d.RDTPVLRCMSS,
+                 ROUND(IF(d.RDTPCALC = 2, pValorFinanciado / pPrazo, pValorFinanciado), 2) AS BASECALCCMSS
+            FROM tb_jd_cmss_regra_comissao r
+            JOIN tb_jd_cmss_regra_comissao_detalhe d ON d.RDCODREGRA = r.RCCODREGRA AND d.RDNRSEQ = r.RCNRSEQ
+           WHERE r.RCATIVO = 'S' AND r.RCCODBACK = pCodBackOffice
+             AND DATE(pDtCadastroProposta) BETWEEN DATE(r.RCDTINI) AND DATE(r.RCDTFIM)
+             AND ((d.RDPRAZO = 0 AND d.RDPRAZOFIM = 0) OR pPrazo BETWEEN d.RDPRAZO AND d.RDPRAZOFIM)
+             AND (d.RDTPCALC <> 5 OR pTaxaAP BETWEEN d.RDFXTXINI AND d.RDFXTXFIM)
+             AND (d.RDTPCALC <> 6 OR pValorFinanciado BETWEEN d.RDFXTXINI AND d.RDFXTXFIM)) x
+   WHERE x.RTID IS NOT NULL
+   ORDER BY x.RCCODREGRA, x.RDID;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_COMISSOES_PROPOSTA_V1(pNumeroProposta INT)
+BEGIN
+  SELECT * FROM tb_jd_cmss_comissao WHERE CCNRPROP = pNumeroProposta AND CCSTATUS <> 'X' ORDER BY CCID;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_COMISSAO_INCLUIR_V3(pCodComissionado INT, pNumeroProposta INT, pNumeroContrato VARCHAR(30),
+  pNumeroParcela INT, pCodRegra INT, pSequencial INT, pCodBackOffice INT, pIdRegraDetalhe INT, pIdRegraTabela INT,
+  pTpCalc INT, pPorcentagem DECIMAL(15,4), pBaseCalculo DECIMAL(15,2), pValor DECIMAL(15,2), pDtCalculo DATETIME,
+  pDtAgendamento DATETIME, pDtFechamento DATETIME, pTpValor CHAR(1), pTpLancamento CHAR(1), pObs VARCHAR(500),
+  pNomeCliente VARCHAR(100), pCpfCliente VARCHAR(20))
+BEGIN
+  INSERT INTO tb_jd_cmss_comissao (CCCODCOM, CCNRPROP, CCNROPER, CCNRPARC, CCCODREGRA, CCNRSEQ, CCCODBACK, CCIDREGRA,
+    CCIDREGRATAB, CCTPCALC, CCPRCCMSS, CCBASECALC, CCVLRCMSS, CCDTCALC, CCDTAGEND, CCDTFECH, CCTPVLR, CCTPLANC, CCOBS,
+    CCNOMECLI, CCCPFCLI, CCSTATUS)
+  VALUES (pCodComissionado, pNumeroProposta, pNumeroContrato, pNumeroParcela, pCodRegra, pSequencial, pCodBackOffice,
+    pIdRegraDetalhe, pIdRegraTabela, pTpCalc, pPorcentagem, pBaseCalculo, pValor, pDtCalculo, pDtAgendamento,
+    pDtFechamento, pTpValor, pTpLancamento, pObs, pNomeCliente, pCpfCliente, IF(pTpCalc = 2, 'A', 'L'));
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_COMISSAO_BAIXAR_PMT(pCodBackOffice INT, pDtRefBaixa DATETIME, pDtCalculo DATETIME)
+BEGIN
+  UPDATE tb_jd_cmss_comissao SET CCSTATUS = 'L', CCDTCALC = pDtCalculo
+   WHERE CCCODBACK = pCodBackOffice AND CCSTATUS = 'A' AND DATE(CCDTAGEND) <= DATE(pDtRefBaixa);
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_COMISSAO_ESTORNAR(pCodBackOffice INT, pDtRefBaixa DATETIME, pDtCalculo DATETIME)
+BEGIN
+  UPDATE tb_jd_cmss_comissao SET CCSTATUS = 'A'
+   WHERE CCCODBACK = pCodBackOffice AND CCSTATUS = 'L' AND CCTPCALC = 2 AND DATE(CCDTAGEND) <= DATE(pDtRefBaixa)
+     AND CCDTCALC = pDtCalculo AND CCDTFECH = '1900-01-01';
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_COMISSAO_CANCELAR(pCodBackOffice INT, pCodComissionado INT, pCodRegra INT,
+  pDtCancelamento DATETIME, pNrOperacao VARCHAR(30), pNrParcela INT)
+BEGIN
+  UPDATE tb_jd_cmss_comissao SET CCSTATUS = 'X'
+   WHERE CCCODBACK = pCodBackOffice AND CCCODCOM = pCodComissionado AND CCCODREGRA = pCodRegra
+     AND CCNROPER = pNrOperacao AND pNrParcela IN (0, CCNRPARC) AND CCSTATUS <> 'X' AND CCDTFECH = '1900-01-01'
+     AND CCIDESTORNO = 0;
+  INSERT INTO tb_jd_cmss_comissao (CCCODCOM, CCNRPROP, CCNROPER, CCNRPARC, CCCODREGRA, CCNRSEQ, CCCODBACK, CCIDREGRA,
+    CCIDREGRATAB, CCTPCALC, CCPRCCMSS, CCBASECALC, CCVLRCMSS, CCDTCALC, CCDTAGEND, CCTPVLR, CCTPLANC, CCOBS, CCNOMECLI,
+    CCCPFCLI, CCSTATUS, CCIDESTORNO)
+  SELECT c.CCCODCOM, c.CCNRPROP, c.CCNROPER, c.CCNRPARC, c.CCCODREGRA, c.CCNRSEQ, c.CCCODBACK, c.CCIDREGRA, c.CCIDREGRATAB,
+         c.CCTPCALC, c.CCPRCCMSS, c.CCBASECALC, c.CCVLRCMSS, pDtCancelamento, c.CCDTAGEND, 'D', c.CCTPLANC,
+         'Cancelamento', c.CCNOMECLI, c.CCCPFCLI, 'L', c.CCID
+    FROM tb_jd_cmss_comissao c
+   WHERE c.CCCODBACK = pCodBackOffice AND c.CCCODCOM = pCodComissionado AND c.CCCODREGRA = pCodRegra
+     AND c.CCNROPER = pNrOperacao AND pNrParcela IN (0, c.CCNRPARC) AND c.CCSTATUS = 'L' AND c.CCTPVLR = 'C'
+     AND c.CCDTFECH <> '1900-01-01'
+     AND NOT EXISTS (SELECT 1 FROM tb_jd_cmss_comissao e WHERE e.CCIDESTORNO = c.CCID);
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_FECHAMENTO_COMISSAO_V5(pDtFechamento DATETIME)
+BEGIN
+  IF (SELECT DATE(PCDTFECH) FROM tb_jd_cmss_parametros FOR UPDATE) >= DATE(pDtFechamento) THEN
+    SELECT 1;
+  ELSE
+    UPDATE tb_jd_cmss_comissao SET CCDTFECH = DATE(pDtFechamento)
+     WHERE CCSTATUS = 'L' AND CCDTFECH = '1900-01-01' AND DATE(CCDTCALC) <= DATE(pDtFechamento);
+    UPDATE tb_jd_cmss_parametros SET PCDTFECH = DATE(pDtFechamento);
+    SELECT 0;
+  END IF;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PARAMETROS_CONSULTAR()
+BEGIN
+  SELECT PCDTFECH FROM tb_jd_cmss_parametros;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PARAMETROS_ATUALIZAR(pDtFechamento DATETIME)
+BEGIN
+  UPDATE tb_jd_cmss_parametros SET PCDTFECH = pDtFechamento;
+END//
+
+-- Sintética: released entries ('D' counted as -) by comissionado, closing date and payment date.
+-- pTipoData: 'C' calculation, 'F' closing, 'P' payment date. pStatusPgto: 'T' all, 'P' unpaid, 'C' paid,
+-- 'E' unpaid whose last payment was rejected (30) or failed (40).
+CREATE PROCEDURE JD_SP_BPOCMSS_CALCULAR_COMISSAO_SINTETICA_V7(pCodComissionado INT, pDtIni DATETIME, pDtFim DATETIME,
+  pTipoData CHAR(1), pStatusPgto CHAR(1), pNumeroProposta INT)
+BEGIN
+  SELECT c.CCCODCOM, m.CMNOMECOM, c.CCDTFECH, m.CMTXIR, m.CMTXISS,
+         SUM(IF(c.CCTPVLR = 'D', -c.CCVLRCMSS, c.CCVLRCMSS)) AS CCVLRCMSS, c.CCDTPGTO
+    FROM tb_jd_cmss_comissao c
+    JOIN tb_jd_cmss_comissionado m ON m.CMCODCOM = c.CCCODCOM
+    LEFT JOIN tb_jd_cmss_td0346_pagto_comissao p ON p.PCIDPGTO = c.CCIDPGTO
+   WHERE c.CCSTATUS = 'L' AND pCodComissionado IN (0, c.CCCODCOM) AND pNumeroProposta IN (0, c.CCNRPROP)
+     AND CASE pTipoData WHEN 'F' THEN c.CCDTFECH WHEN 'P' THEN c.CCDTPGTO ELSE c.CCDTCALC END BETWEEN pDtIni AND pDtFim
+     AND (pStatusPgto = 'T' OR (pStatusPgto = 'C' AND c.CCDTPGTO <> '1900-01-01')
+          OR (pStatusPgto = 'P' AND c.CCDTPGTO = '1900-01-01')
+          OR (pStatusPgto = 'E' AND c.CCDTPGTO = '1900-01-01' AND p.PCSTATUSQI IN (30, 40)))
+   GROUP BY c.CCCODCOM, m.CMNOMECOM, c.CCDTFECH, m.CMTXIR, m.CMTXISS, c.CCDTPGTO
+   ORDER BY m.CMNOMECOM, c.CCCODCOM, c.CCDTFECH, c.CCDTPGTO;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_CALCULAR_COMISSAO_ANALITICA_V4(pCodComissionado INT, pDtIni DATETIME, pDtFim DATETIME,
+  pTipoData CHAR(1))
+BEGIN
+  SELECT c.CCCODBACK, c.CCCODCOM, m.CMNOMECOM, c.CCDTCALC, c.CCDTFECH, c.CCNROPER, r.RCNOMEREGRA, c.CCPRCCMSS, c.CCTPCALC,
+         c.CCBASECALC, IF(c.CCTPVLR = 'D', -c.CCVLRCMSS, c.CCVLRCMSS) AS CCVLRCMSS, c.CCDTPGTO,
+         p.PCVLRPGTO, p.PCSTATUSQI, p.PCOBSERVACAO, p.PCCUSUPGTO, p.PCCHAVEPIX, p.PCCHAVEQI
+    FROM tb_jd_cmss_comissao c
+    JOIN tb_jd_cmss_comissionado m ON m.CMCODCOM = c.CCCODCOM
+    LEFT JOIN tb_jd_cmss_regra_comissao r ON r.RCCODREGRA = c.CCCODREGRA AND r.RCNRSEQ = c.CCNRSEQ
+    LEFT JOIN tb_jd_cmss_td0346_pagto_comissao p ON p.PCIDPGTO = c.CCIDPGTO
+   WHERE c.CCSTATUS = 'L' AND pCodComissionado IN (0, c.CCCODCOM)
+     AND CASE pTipoData WHEN 'F' THEN c.CCDTFECH WHEN 'P' THEN c.CCDTPGTO ELSE c.CCDTCALC END BETWEEN pDtIni AND pDtFim
+   ORDER BY m.CMNOMECOM, c.CCCODCOM, c.CCDTCALC, c.CCID;
+END//
+
+-- ===================================================================== Pagamento de comissão
+CREATE TABLE tb_jd_cmss_td0346_pagto_comissao (
+  PCIDPGTO     INT AUTO_INCREMENT PRIMARY KEY,
+  PCCODCOM     INT NOT NULL REFERENCES tb_jd_cmss_comissionado (CMCODCOM),
+  PCVLRPGTO    DECIMAL(15,2) NOT NULL,
+  PCDTPGTO     DATETIME NOT NULL,
+  PCCHAVEPIX   CHAR(36) NOT NULL,
+  PCCHAVEQI    CHAR(36) NOT NULL,
+  PCCUSUPGTO   VARCHAR(50),
+  PCSTATUSQI   INT NOT NULL DEFAULT 0,
+  PCOBSERVACAO VARCHAR(500),
+  PCCANCELADO  CHAR(1) NOT NULL DEFAULT 'N'
+)//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_INCLUIR(pCodComissionado INT, pValor DECIMAL(15,2), pDtPagamento DATETIME,
+  pChavePix CHAR(36), pChaveQI CHAR(36), pUsuario VARCHAR(50), pStatusQI INT, pObs VARCHAR(500), OUT pId INT)
+BEGIN
+  INSERT INTO tb_jd_cmss_td0346_pagto_comissao (PCCODCOM, PCVLRPGTO, PCDTPGTO, PCCHAVEPIX, PCCHAVEQI, PCCUSUPGTO,
+    PCSTATUSQI, PCOBSERVACAO)
+  VALUES (pCodComissionado, pValor, pDtPagamento, pChavePix, pChaveQI, pUsuario, pStatusQI, pObs);
+  SET pId = LAST_INSERT_ID();
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_ATUALIZAR_COMISSAO_V3(pCodComissionado INT, pDtFechamento DATETIME,
+  pDtPagamento DATETIME, pIdPagamento INT)
+BEGIN
+  UPDATE tb_jd_cmss_comissao SET CCDTPGTO = pDtPagamento, CCIDPGTO = pIdPagamento
+   WHERE CCCODCOM = pCodComissionado AND CCSTATUS = 'L' AND DATE(CCDTFECH) = DATE(pDtFechamento)
+     AND CCDTFECH <> '1900-01-01' AND CCDTPGTO = '1900-01-01';
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_CANCELAR_V2(pIdPagamento INT)
+BEGIN
+  UPDATE tb_jd_cmss_td0346_pagto_comissao SET PCCANCELADO = 'S' WHERE PCIDPGTO = pIdPagamento;
+  UPDATE tb_jd_cmss_comissao SET CCDTPGTO = '1900-01-01' WHERE CCIDPGTO = pIdPagamento;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_ATUALIZAR_TRANSFER_QI(pChaveQI CHAR(36), pChavePix CHAR(36), pStatusQI INT,
+  pObs VARCHAR(500), OUT pIdPagamento INT)
+BEGIN
+  UPDATE tb_jd_cmss_td0346_pagto_comissao SET PCCHAVEPIX = pChavePix, PCSTATUSQI = pStatusQI, PCOBSERVACAO = pObs
+   WHERE PCCHAVEQI = pChaveQI;
+  SELECT PCIDPGTO INTO pIdPagamento FROM tb_jd_cmss_td0346_pagto_comissao WHERE PCCHAVEQI = pChaveQI;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_EXISTE_TRANSFER_QI(pChaveQI CHAR(36))
+BEGIN
+  SELECT PCIDPGTO FROM tb_jd_cmss_td0346_pagto_comissao WHERE PCCHAVEQI = pChaveQI;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_CONSULTAR_TRANSFER_QI(pChaveQI CHAR(36))
+BEGIN
+  SELECT * FROM tb_jd_cmss_td0346_pagto_comissao WHERE PCCHAVEQI = pChaveQI;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_CONSULTAR_COMISSIONADO(pCodComissionado INT, pData DATETIME)
+BEGIN
+  SELECT * FROM tb_jd_cmss_td0346_pagto_comissao
+   WHERE PCCODCOM = pCodComissionado AND DATE(PCDTPGTO) = DATE(pData) AND PCCANCELADO = 'N' ORDER BY PCIDPGTO;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_PAGAMENTO_COMISSAO_SINTETICA(pCodComissionado INT, pDtFechamentoFim DATETIME)
+BEGIN
+  SELECT c.CCCODCOM, m.CMNOMECOM, c.CCDTFECH, m.CMTXIR, m.CMTXISS,
+         SUM(IF(c.CCTPVLR = 'D', -c.CCVLRCMSS, c.CCVLRCMSS)) AS CCVLRCMSS, c.CCDTPGTO
+    FROM tb_jd_cmss_comissao c
+    JOIN tb_jd_cmss_comissionado m ON m.CMCODCOM = c.CCCODCOM
+   WHERE c.CCSTATUS = 'L' AND pCodComissionado IN (0, c.CCCODCOM) AND c.CCDTPGTO = '1900-01-01'
+     AND c.CCDTFECH <> '1900-01-01' AND DATE(c.CCDTFECH) <= DATE(pDtFechamentoFim)
+   GROUP BY c.CCCODCOM, m.CMNOMECOM, c.CCDTFECH, m.CMTXIR, m.CMTXISS, c.CCDTPGTO
+   ORDER BY m.CMNOMECOM, c.CCCODCOM, c.CCDTFECH;
+END//
+
 DELIMITER ;

@@ -60,6 +60,23 @@ namespace TELVOVIO.BPOCmss.Tests
             return bo.ConsultarRegraComissao(codigo);
         }
 
+        /// <summary>
+        /// O primeiro dia depois do último fechamento, não antes de hoje
+        /// </summary>
+        public static DateTime ProximoFechamento()
+        {
+            DateTime proximo = new BoParametrosComissao().ConsultarParametrosComissao().DataUltimoFechamento.Date.AddDays(1);
+            return proximo > DateTime.Today ? proximo : DateTime.Today;
+        }
+
+        public static void Lancar(int pComissionado, double pValor, DateTime pDataCalculo, int pBackOffice = 0, string pContrato = "",
+            int pParcela = 0, TiposCmss.TipoCalculoComissao pTipo = TiposCmss.TipoCalculoComissao.Flat, int pProposta = 0,
+            TiposCmss.TipoValorComissao pTipoValor = TiposCmss.TipoValorComissao.Credito)
+        {
+            new BoCalculoComissao().IncluirComissao(pComissionado, pProposta, pContrato, pParcela, 0, 0, pBackOffice, 0, 0, pTipo, 1, pValor * 100,
+                pValor, pDataCalculo, pDataCalculo, TELVOVIO.Util.Constantes.DataIndeterminada, pTipoValor, TiposCmss.TipoLancamento.Manual, "obs", "Cliente", "123");
+        }
+
         public static CmssPromotoras Promotoras(int pCodigoBackOffice, params int[] pCodigosPromotora)
         {
             return new CmssPromotoras(pCodigosPromotora.Select(p => new CmssPromotora

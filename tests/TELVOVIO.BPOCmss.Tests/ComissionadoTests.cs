@@ -120,7 +120,7 @@ namespace TELVOVIO.BPOCmss.Tests
         }
     }
 
-    [Collection("Configuracao")]
+    [Collection("Comissoes")]
     public class FuncionalidadesTests
     {
         internal static void DefinirSigla(string pSigla)
