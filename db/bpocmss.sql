@@ -597,4 +597,112 @@ BEGIN
    ORDER BY m.CMNOMECOM, c.CCCODCOM, c.CCDTFECH;
 END//
 
+-- ===================================================================== Nota fiscal
+CREATE TABLE tb_jd_cmss_nota_fiscal (
+  NFID      INT AUTO_INCREMENT PRIMARY KEY,
+  NFNUNNOTA VARCHAR(30) NOT NULL,
+  NFCODCOM  INT NOT NULL REFERENCES tb_jd_cmss_comissionado (CMCODCOM),
+  NFSTATUS  CHAR(1) NOT NULL,
+  NFDTAGEND DATETIME NOT NULL,
+  NFVALOR   DECIMAL(15,2) NOT NULL,
+  NFTPNOTA  CHAR(1) NOT NULL,
+  NFDTLANC  DATETIME NOT NULL,
+  NFUSUARIO VARCHAR(50),
+  NFOBS     VARCHAR(500),
+  NFFILE    VARCHAR(255)
+)//
+
+CREATE TABLE tb_jd_cmss_nota_fiscal_log (
+  NFLID       INT AUTO_INCREMENT PRIMARY KEY,
+  NFLIDNOTA   INT NOT NULL,
+  NFLDATA     DATETIME NOT NULL,
+  NFLIP       VARCHAR(50),
+  NFLUSUARIO  VARCHAR(50),
+  NFLCAMPO    VARCHAR(50),
+  NFLANTERIOR VARCHAR(500),
+  NFLNOVO     VARCHAR(500)
+)//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_INCLUIR(pNumero VARCHAR(30), pCodComissionado INT, pStatus CHAR(1),
+  pDtAgendamento DATETIME, pValor DECIMAL(15,2), pTipo CHAR(1), pObs VARCHAR(500), pArquivo VARCHAR(255),
+  pDtLancamento DATETIME, pUsuario VARCHAR(50), OUT pId INT)
+BEGIN
+  INSERT INTO tb_jd_cmss_nota_fiscal (NFNUNNOTA, NFCODCOM, NFSTATUS, NFDTAGEND, NFVALOR, NFTPNOTA, NFDTLANC, NFUSUARIO, NFOBS, NFFILE)
+  VALUES (pNumero, pCodComissionado, pStatus, pDtAgendamento, pValor, pTipo, pDtLancamento, pUsuario, pObs, pArquivo);
+  SET pId = LAST_INSERT_ID();
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_ALTERAR(pId INT, pNumero VARCHAR(30), pCodComissionado INT, pStatus CHAR(1),
+  pDtAgendamento DATETIME, pValor DECIMAL(15,2), pTipo CHAR(1), pObs VARCHAR(500), pArquivo VARCHAR(255), pUsuario VARCHAR(50))
+BEGIN
+  UPDATE tb_jd_cmss_nota_fiscal SET NFNUNNOTA = pNumero, NFCODCOM = pCodComissionado, NFSTATUS = pStatus,
+    NFDTAGEND = pDtAgendamento, NFVALOR = pValor, NFTPNOTA = pTipo, NFOBS = pObs, NFFILE = pArquivo, NFUSUARIO = pUsuario
+   WHERE NFID = pId;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_EXCLUIR(pId INT)
+BEGIN
+  DELETE FROM tb_jd_cmss_nota_fiscal WHERE NFID = pId;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_LISTA()
+BEGIN
+  SELECT n.*, m.CMNOMECOM FROM tb_jd_cmss_nota_fiscal n
+    JOIN tb_jd_cmss_comissionado m ON m.CMCODCOM = n.NFCODCOM ORDER BY n.NFID;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_SELECIONA(pId INT)
+BEGIN
+  SELECT n.*, m.CMNOMECOM FROM tb_jd_cmss_nota_fiscal n
+    JOIN tb_jd_cmss_comissionado m ON m.CMCODCOM = n.NFCODCOM WHERE n.NFID = pId;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_CHECKNUM(pNumero VARCHAR(30), pCodComissionado INT)
+BEGIN
+  SELECT NFID FROM tb_jd_cmss_nota_fiscal WHERE NFNUNNOTA = pNumero AND NFCODCOM = pCodComissionado;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_LOG_INCLUIR(pIdNota INT, pData DATETIME, pIp VARCHAR(50), pUsuario VARCHAR(50),
+  pCampo VARCHAR(50), pAnterior VARCHAR(500), pNovo VARCHAR(500), OUT pId INT)
+BEGIN
+  INSERT INTO tb_jd_cmss_nota_fiscal_log (NFLIDNOTA, NFLDATA, NFLIP, NFLUSUARIO, NFLCAMPO, NFLANTERIOR, NFLNOVO)
+  VALUES (pIdNota, pData, pIp, pUsuario, pCampo, pAnterior, pNovo);
+  SET pId = LAST_INSERT_ID();
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_NOTAFISCAL_LOG_LISTA(pIdNota INT)
+BEGIN
+  SELECT NFLIDNOTA, NFLDATA, NFLIP, NFLCAMPO, NFLANTERIOR, NFLNOVO, NFLUSUARIO
+    FROM tb_jd_cmss_nota_fiscal_log WHERE NFLIDNOTA = pIdNota ORDER BY NFLDATA, NFLID;
+END//
+
+-- ===================================================================== Relatórios
+CREATE PROCEDURE JD_SP_BPOCMSS_RL_COMISSOES_V7(pTipoData CHAR(1), pDtIni DATETIME, pDtFim DATETIME, pCodComissionado INT)
+BEGIN
+  SELECT b.BONOMEBACK AS `Back Office`, m.CMNOMECOM AS `Comissionado`, r.RCNOMEREGRA AS `Regra`, c.CCNRPROP AS `Proposta`,
+         c.CCNROPER AS `Contrato`, c.CCNRPARC AS `Parcela`, c.CCNOMECLI AS `Cliente`, c.CCBASECALC AS `Base de Cálculo`,
+         c.CCPRCCMSS AS `Percentual`, IF(c.CCTPVLR = 'D', -c.CCVLRCMSS, c.CCVLRCMSS) AS `Valor`,
+         c.CCDTCALC AS `Data de Cálculo`, c.CCDTFECH AS `Data de Fechamento`, c.CCDTPGTO AS `Data de Pagamento`
+    FROM tb_jd_cmss_comissao c
+    JOIN tb_jd_cmss_comissionado m ON m.CMCODCOM = c.CCCODCOM
+    LEFT JOIN tb_jd_cmss_backoffice b ON b.BOCODBACK = c.CCCODBACK
+    LEFT JOIN tb_jd_cmss_regra_comissao r ON r.RCCODREGRA = c.CCCODREGRA AND r.RCNRSEQ = c.CCNRSEQ
+   WHERE c.CCSTATUS = 'L' AND pCodComissionado IN (0, c.CCCODCOM)
+     AND DATE(CASE pTipoData WHEN 'F' THEN c.CCDTFECH WHEN 'P' THEN c.CCDTPGTO ELSE c.CCDTCALC END) BETWEEN DATE(pDtIni) AND DATE(pDtFim)
+   ORDER BY m.CMNOMECOM, c.CCDTCALC, c.CCID;
+END//
+
+CREATE PROCEDURE JD_SP_BPOCMSS_RL_REGRAS_V3(pDtReferencia DATETIME)
+BEGIN
+  SELECT b.BONOMEBACK AS `Back Office`, r.RCCODREGRA AS `Código`, r.RCNOMEREGRA AS `Regra`, r.RCDTINI AS `Início`,
+         r.RCDTFIM AS `Fim`, d.RDTPCALC AS `Tipo de Cálculo`, d.RDPRAZO AS `Prazo Inicial`, d.RDPRAZOFIM AS `Prazo Final`,
+         d.RDFXTXINI AS `Faixa Inicial`, d.RDFXTXFIM AS `Faixa Final`, d.RDVLRCMSS AS `Valor`,
+         IF(d.RDTPVLRCMSS = 'V', 'Valor', '%') AS `Tipo de Valor`, IF(d.RDTPOPCMSS = 'D', 'Débito', 'Crédito') AS `Operação`
+    FROM tb_jd_cmss_regra_comissao r
+    JOIN tb_jd_cmss_regra_comissao_detalhe d ON d.RDCODREGRA = r.RCCODREGRA AND d.RDNRSEQ = r.RCNRSEQ
+    JOIN tb_jd_cmss_backoffice b ON b.BOCODBACK = r.RCCODBACK
+   WHERE r.RCATIVO = 'S' AND DATE(pDtReferencia) BETWEEN DATE(r.RCDTINI) AND DATE(r.RCDTFIM)
+   ORDER BY r.RCCODREGRA, d.RDID;
+END//
+
 DELIMITER ;
