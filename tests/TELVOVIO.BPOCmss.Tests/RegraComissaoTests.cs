@@ -123,14 +123,16 @@ namespace TELVOVIO.BPOCmss.Tests
             int id = bo.AtualizarOuInserir(comissionado, regra, backOffice, 1, "usuario", "P");
 
             Assert.Equal(id, bo.AtualizarOuInserir(comissionado, regra, backOffice, 1, "usuario", "C"));
-            Assert.Equal((1.0, "C"), (bo.Consultar(comissionado, regra, backOffice).Percentual, bo.Consultar(comissionado, regra, backOffice).RegraCalculo));
+            RegraComissaoSub salva = bo.Consultar(comissionado, regra, backOffice);
+            Assert.Equal((1.0, "C"), (salva.Percentual, salva.RegraCalculo));
 
             var logs = new BoRegraComissaoSubLog().ListarLogs(id);
             Assert.Equal(("REGRA", "1 - VALOR DA PROPOSTA", "2 - VALOR DA COMISSÃO"), (logs[2].Campo, logs[2].Anterior, logs[2].Novo));
             Assert.Equal(3, logs.Count);
 
             new BoRegraComissaoSubLog().IncluirLog(id, DateTime.Now.AddMinutes(1), "manual", "OBS", "a", "b");
-            Assert.Equal(("OBS", "manual"), (new BoRegraComissaoSubLog().ListarLogs(id)[3].Campo, new BoRegraComissaoSubLog().ListarLogs(id)[3].Usuario));
+            RegraComissaoSubLog manual = new BoRegraComissaoSubLog().ListarLogs(id)[3];
+            Assert.Equal(("OBS", "manual"), (manual.Campo, manual.Usuario));
         }
     }
 }
