@@ -55,6 +55,8 @@ namespace TELVOVIO.BPOCmss.Tests
             new BoNotaFiscalLog().IncluirLog(nota.IdNota, DateTime.Now, "10.0.0.3", "usuario", "OBS", "a", "b");
 
             bo.ExcluirNota(nota.IdNota, "10.0.0.4", "usuario");
+            bo.AtualizarNota(nota.IdNota, "NF2", comissionado.CodigoComissionado, comissionado.NomeComissionado, TipoStatusNotaFiscal.Paga, 20,
+                DateTime.Today, TipoNotaFiscal.Pagar, "obs", "nota.pdf", "usuario", "10.0.0.4");
 
             Assert.DoesNotContain(bo.ListarNotas(), n => n.IdNota == nota.IdNota);
             Assert.Equal(new[] { "CRIOU REGISTRO", "b", "APAGOU O  REGISTRO" }, new BoNotaFiscalLog().ListarLogs(nota.IdNota).Select(l => l.Novo));

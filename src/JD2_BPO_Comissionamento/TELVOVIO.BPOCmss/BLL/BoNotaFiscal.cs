@@ -41,6 +41,8 @@ namespace TELVOVIO.BPOCmss.BLL
             DispatcheNotaFiscal dispNotaFiscal = new DispatcheNotaFiscal();
 
             NotaFiscal nf = dispNotaFiscal.SelecionaNotasFiscal(pCid);
+            if (nf == null)
+                return;
 
             DispatcheNotaFiscalLog dispNotaFiscalLog = new DispatcheNotaFiscalLog();
 

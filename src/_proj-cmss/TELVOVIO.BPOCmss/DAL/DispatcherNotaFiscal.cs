@@ -109,7 +109,7 @@ namespace TELVOVIO.BPOCmss.DAL
                     ArquivoNota = Convert.ToString(dr["NFFILE"])
                 });
             }
-            return retorno.First();
+            return retorno.FirstOrDefault();
         }
 
         /// <summary>
