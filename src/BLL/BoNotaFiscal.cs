@@ -9,23 +9,23 @@ namespace TELVOVIO.BPOCmss.BLL
     {
         public NotasFiscais ListarNotas()
         {
-            DispatcheNotaFiscal q = new DispatcheNotaFiscal();
+            DispatcherNotaFiscal q = new DispatcherNotaFiscal();
             return q.ConsultarNotasFiscais();            
         }
 
         public Boolean ChecarNotaExisteNumNota(string pNfNunNota, int pCodCom, int pNFID)
         {
-            DispatcheNotaFiscal q = new DispatcheNotaFiscal();
+            DispatcherNotaFiscal q = new DispatcherNotaFiscal();
             return q.ExisteNumNota(pNfNunNota, pCodCom, pNFID);
         }
 
         public void IncluirNota(string pNunNota, int pCodComissionado, TipoStatusNotaFiscal pStatus, double pvalor, DateTime pDataAgendamento, TipoNotaFiscal pTipoNota, string pObs, string pFile, string pUsuarioLogado, string pIp)
         {
-            DispatcheNotaFiscal dispNotaFiscal = new DispatcheNotaFiscal();
+            DispatcherNotaFiscal dispNotaFiscal = new DispatcherNotaFiscal();
 
             int CID = dispNotaFiscal.IncluirNotaFiscal(pNunNota, pCodComissionado, pStatus, pDataAgendamento, pvalor, pTipoNota, pObs, pFile, pUsuarioLogado);
 
-            DispatcheNotaFiscalLog dispNotaFiscalLog = new DispatcheNotaFiscalLog();
+            DispatcherNotaFiscalLog dispNotaFiscalLog = new DispatcherNotaFiscalLog();
             dispNotaFiscalLog.IncluirLog(CID,
                                          DateTime.Now,
                                          pIp,
@@ -38,13 +38,13 @@ namespace TELVOVIO.BPOCmss.BLL
 
         public void AtualizarNota(int pCid, string pNunNota, int pCodComissionado, string pNomeComissionado, TipoStatusNotaFiscal pStatus, double pvalor, DateTime pDataAgendamento, TipoNotaFiscal pTipoNota, string pObs, string pFile, string pUsuarioLogado, string pIp)
         {
-            DispatcheNotaFiscal dispNotaFiscal = new DispatcheNotaFiscal();
+            DispatcherNotaFiscal dispNotaFiscal = new DispatcherNotaFiscal();
 
             NotaFiscal nf = dispNotaFiscal.SelecionaNotasFiscal(pCid);
             if (nf == null)
                 return;
 
-            DispatcheNotaFiscalLog dispNotaFiscalLog = new DispatcheNotaFiscalLog();
+            DispatcherNotaFiscalLog dispNotaFiscalLog = new DispatcherNotaFiscalLog();
 
             if (nf.NumNota != pNunNota)
             {
@@ -91,11 +91,11 @@ namespace TELVOVIO.BPOCmss.BLL
 
         public void ExcluirNota(int pId, string pIp, string pUsuarioLogado)
         {
-            DispatcheNotaFiscal dispNotaFiscal = new DispatcheNotaFiscal();
+            DispatcherNotaFiscal dispNotaFiscal = new DispatcherNotaFiscal();
 
             dispNotaFiscal.ExcluirNotaFiscal(pId, pUsuarioLogado);
 
-            DispatcheNotaFiscalLog dispNotaFiscalLog = new DispatcheNotaFiscalLog();
+            DispatcherNotaFiscalLog dispNotaFiscalLog = new DispatcherNotaFiscalLog();
             dispNotaFiscalLog.IncluirLog(pId, DateTime.Now, pIp, pUsuarioLogado, "REGISTRO", "", "APAGOU O  REGISTRO");
         }
     }

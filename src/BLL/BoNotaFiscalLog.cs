@@ -8,7 +8,7 @@ namespace TELVOVIO.BPOCmss.BLL
     {
         public NotaFiscaisLog ListarLogs(int pIdNota)
         {
-            DispatcheNotaFiscalLog q = new DispatcheNotaFiscalLog();
+            DispatcherNotaFiscalLog q = new DispatcherNotaFiscalLog();
             return q.ConsultarLogs(pIdNota);
         }
 
@@ -20,7 +20,7 @@ namespace TELVOVIO.BPOCmss.BLL
                                string pNFLANTERIOR,
                                string pNFLNOVO)
         {
-            DispatcheNotaFiscalLog dispNotaFiscalLog = new DispatcheNotaFiscalLog();
+            DispatcherNotaFiscalLog dispNotaFiscalLog = new DispatcherNotaFiscalLog();
             dispNotaFiscalLog.IncluirLog(pNFLIDNOTA,
                                          pNFLDATA,
                                          pNFLIP,

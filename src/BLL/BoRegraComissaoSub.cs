@@ -16,7 +16,7 @@ namespace TELVOVIO.BPOCmss.BLL
         {
             DispatcherRegraComissaoSub dispatcher = new DispatcherRegraComissaoSub();
             RegraComissaoSub regra = dispatcher.Consultar(pCodigoComissioado, pCodigoRegra, pCodBack);
-            DispatcheRegraComissaoSubLog dispatcherLog = new DispatcheRegraComissaoSubLog();
+            DispatcherRegraComissaoSubLog dispatcherLog = new DispatcherRegraComissaoSubLog();
             bool novaRegra = false;
 
             if (regra.IdRegraSub > 0)

@@ -9,14 +9,14 @@ namespace TELVOVIO.BPOCmss.BLL
  
         public RegraComissaoSubLogs ListarLogs(int pIdRegraSub)
         {
-            DispatcheRegraComissaoSubLog dispatcher = new DispatcheRegraComissaoSubLog();
+            DispatcherRegraComissaoSubLog dispatcher = new DispatcherRegraComissaoSubLog();
             RegraComissaoSubLogs logs = dispatcher.ConsultarLogs(pIdRegraSub);
             return logs;
         }
  
         public void IncluirLog(int pRCSID, DateTime pRCSLDATA, string pRCSLUSUARIO, string pRCSLCAMPO, string pRCSLANTERIOR, string pRCSLNOVO)
         {
-            DispatcheRegraComissaoSubLog dispatcher = new DispatcheRegraComissaoSubLog();
+            DispatcherRegraComissaoSubLog dispatcher = new DispatcherRegraComissaoSubLog();
             dispatcher.IncluirLog(pRCSID, pRCSLDATA, pRCSLUSUARIO, pRCSLCAMPO, pRCSLANTERIOR, pRCSLNOVO);
         }
     }

@@ -9,7 +9,7 @@ namespace TELVOVIO.BPOCmss.DAL
     /// Classe que executa chamadas de SPs no banco de dados que envolvem todas as Notas Fiscais
     /// Dispatcher = classe que é o próprio executor das stored procedures
     /// </summary>
-    internal class DispatcheNotaFiscal : DispatcherBaseJD
+    internal class DispatcherNotaFiscal : DispatcherBaseJD
     {
         //define as constantes das stored procedures
         private const string PROC_NOTAFISCAL_LISTA = "JD_SP_BPOCMSS_NOTAFISCAL_LISTA";

@@ -4,7 +4,7 @@ using System.Data;
 
 namespace TELVOVIO.BPOCmss.DAL
 {
-    internal class DispatcheNotaFiscalLog : DispatcherBaseJD
+    internal class DispatcherNotaFiscalLog : DispatcherBaseJD
     {
         private const string PROC_NOTAFISCAL_LOG_LISTA = "JD_SP_BPOCMSS_NOTAFISCAL_LOG_LISTA";
         private const string PROC_NOTAFISCAL_LOG_INCLUIR = "JD_SP_BPOCMSS_NOTAFISCAL_LOG_INCLUIR";

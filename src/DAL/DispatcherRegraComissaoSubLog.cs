@@ -7,7 +7,7 @@ namespace TELVOVIO.BPOCmss.DAL
     /// <summary>
     /// Classe que executa chamadas de SPs no banco de dados que envolvem todas da tabela log das regras de substituição (cópia).
     /// </summary>
-    internal class DispatcheRegraComissaoSubLog : DispatcherBaseJD
+    internal class DispatcherRegraComissaoSubLog : DispatcherBaseJD
     {
         //define as constantes das stored procedures
         private const string PROC_REGRASUB_LOG_LISTA = "JD_SP_BPOCMSS_REGRACOMISSAOSUB_LOG_LISTA";
