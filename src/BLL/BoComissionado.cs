@@ -15,54 +15,54 @@ namespace TELVOVIO.BPOCmss.BLL
     {
         public Comissionados ConsultarListaComissionado(Status pStatus)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ConsultarListaComissionado(pStatus);
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ConsultarListaComissionado(pStatus);
         }
 
         public Comissionados ConsultarComissionado_ListaPaginada(string pNomeComissionado, string pCNPJComissionado, 
             TipoComissionado pTipoComissionado, Status pStatus,
             int pStartRow, int pMaxRows)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ConsultarComissionado_ListaPaginada(pNomeComissionado, pCNPJComissionado, pTipoComissionado, pStatus, 
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ConsultarComissionado_ListaPaginada(pNomeComissionado, pCNPJComissionado, pTipoComissionado, pStatus, 
                                                          pStartRow, pMaxRows);
         }
 
         public int ConsultarComissionado_QdeListaPaginada(string pNomeComissionado, string pCNPJComissionado, 
             TipoComissionado pTipoComissionado, Status pStatus)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ConsultarComissionado_QtdListaPaginada(pNomeComissionado, pCNPJComissionado, pTipoComissionado, pStatus);
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ConsultarComissionado_QtdListaPaginada(pNomeComissionado, pCNPJComissionado, pTipoComissionado, pStatus);
         }
 
         public Comissionados ConsultarComissionadoPromotora(int pCodigoBackOffice, int pCodigoPromotora)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ConsultarComissionadoPromotora(pCodigoBackOffice, pCodigoPromotora);
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ConsultarComissionadoPromotora(pCodigoBackOffice, pCodigoPromotora);
         }
 
         public Comissionados ConsultarListaComissionadoPromotora(TipoBackOffice pTipoBackOffice, int pCodigoPromotora)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ConsultarListaComissionadoPromotora(pTipoBackOffice, pCodigoPromotora);
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ConsultarListaComissionadoPromotora(pTipoBackOffice, pCodigoPromotora);
         }
 
         public bool ExisteComissionadoBackOffice(int pCodigoBackOffice)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ExisteComissionadoBackOffice(pCodigoBackOffice);
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ExisteComissionadoBackOffice(pCodigoBackOffice);
         }
 
         public Comissionado ConsultarComissionado(int pCodigoComissionado)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ConsultarComissionado(pCodigoComissionado);
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ConsultarComissionado(pCodigoComissionado);
         }
 
         public CmssPromotoras ConsultarPromotorasComissionado(int pCodigoComissionado)
         {
-            DispatcherComissionado q = new DispatcherComissionado();
-            return q.ConsultarPromotorasComissionado(pCodigoComissionado);
+            DispatcherComissionado dispatcher = new DispatcherComissionado();
+            return dispatcher.ConsultarPromotorasComissionado(pCodigoComissionado);
         }
 
         public void AlterarStatus(int pCodigoComissionado, bool pStatus)

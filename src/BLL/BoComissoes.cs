@@ -11,15 +11,15 @@ namespace TELVOVIO.BPOCmss.BLL
             TiposCmss.StatusPagamentoComissao pStatusPgto, bool pCarregaDetalhesPgto, bool pPreencheMensagemValidacaoPagamentoComissao = false,
             Dictionary<string, string> pBancosISPB = null, int pNumeroProposta = 0)
         {
-            DispatcherComissao q = new DispatcherComissao();
-            return q.ConsultarComissaoSintetica(pCodigoComissionado, pDataInicial, pDataFinal, pTipoData, pStatusPgto, pCarregaDetalhesPgto,
+            DispatcherComissao dispatcher = new DispatcherComissao();
+            return dispatcher.ConsultarComissaoSintetica(pCodigoComissionado, pDataInicial, pDataFinal, pTipoData, pStatusPgto, pCarregaDetalhesPgto,
                 pPreencheMensagemValidacaoPagamentoComissao, pBancosISPB, pNumeroProposta);
         }
 
         public Comissoes ConsultarComissaoAnalitica(int pCodigoComissionado, DateTime pDataInicial, DateTime pDataFinal, string pTipoData)
         {
-            DispatcherComissao q = new DispatcherComissao();
-            return q.ConsultarComissaoAnalitica(pCodigoComissionado, pDataInicial, pDataFinal, pTipoData);            
+            DispatcherComissao dispatcher = new DispatcherComissao();
+            return dispatcher.ConsultarComissaoAnalitica(pCodigoComissionado, pDataInicial, pDataFinal, pTipoData);            
         }
     }
 }

@@ -9,9 +9,9 @@ namespace TELVOVIO.BPOCmss.BLL
     {        
         public void FecharComissao(DateTime pDataFechamento)
         {           
-            var dispComissao = new DispatcherFechamento();
+            var dispFechamento = new DispatcherFechamento();
 
-            dispComissao.FecharComissao(pDataFechamento);
+            dispFechamento.FecharComissao(pDataFechamento);
         }
     }
 }

@@ -9,14 +9,14 @@ namespace TELVOVIO.BPOCmss.BLL
     {
         public NotasFiscais ListarNotas()
         {
-            DispatcherNotaFiscal q = new DispatcherNotaFiscal();
-            return q.ConsultarNotasFiscais();            
+            DispatcherNotaFiscal dispatcher = new DispatcherNotaFiscal();
+            return dispatcher.ConsultarNotasFiscais();            
         }
 
         public Boolean ChecarNotaExisteNumNota(string pNfNunNota, int pCodCom, int pNFID)
         {
-            DispatcherNotaFiscal q = new DispatcherNotaFiscal();
-            return q.ExisteNumNota(pNfNunNota, pCodCom, pNFID);
+            DispatcherNotaFiscal dispatcher = new DispatcherNotaFiscal();
+            return dispatcher.ExisteNumNota(pNfNunNota, pCodCom, pNFID);
         }
 
         public void IncluirNota(string pNunNota, int pCodComissionado, TipoStatusNotaFiscal pStatus, double pvalor, DateTime pDataAgendamento, TipoNotaFiscal pTipoNota, string pObs, string pFile, string pUsuarioLogado, string pIp)

@@ -8,8 +8,8 @@ namespace TELVOVIO.BPOCmss.BLL
     {
         public NotaFiscaisLog ListarLogs(int pIdNota)
         {
-            DispatcherNotaFiscalLog q = new DispatcherNotaFiscalLog();
-            return q.ConsultarLogs(pIdNota);
+            DispatcherNotaFiscalLog dispatcher = new DispatcherNotaFiscalLog();
+            return dispatcher.ConsultarLogs(pIdNota);
         }
 
         public void IncluirLog(int pNFLIDNOTA,

@@ -37,10 +37,10 @@ namespace TELVOVIO.BPOCmss.BLL
         /// </summary>
         public void AgendarPagamentoComissao(Comissao pComissao, string pUsuarioResponsavel)
         {
-            string pCritica;
-            if (!ValidaPagamentoComissao(pComissao, out pCritica, false))
+            string critica;
+            if (!ValidaPagamentoComissao(pComissao, out critica, false))
             {
-                throw new ArgumentException(pCritica);
+                throw new ArgumentException(critica);
             }
 
             var pagamento = new PagamentoComissao(
@@ -56,10 +56,10 @@ namespace TELVOVIO.BPOCmss.BLL
         public void AgendarPagamentoComissaoQI(Comissao pComissao, string pUsuarioResponsavel, out RequestTransferManual requestTransferManual)
         {
             requestTransferManual = null;
-            string pCritica;
-            if (!ValidaPagamentoComissao(pComissao, out pCritica, true))
+            string critica;
+            if (!ValidaPagamentoComissao(pComissao, out critica, true))
             {
-                throw new ArgumentException(pCritica);
+                throw new ArgumentException(critica);
             }
 
             var comissionado = _cacheComissionados.FirstOrDefault(c => c.CodigoComissionado == pComissao.CodigoComissionado);

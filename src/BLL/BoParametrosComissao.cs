@@ -7,15 +7,15 @@ namespace TELVOVIO.BPOCmss.BLL
     {        
         public ParametrosComissao ConsultarParametrosComissao()
         {
-            var q = new DispatcherParametrosComissao();
-            return q.ConsultarParametrosComissao();
+            var dispatcher = new DispatcherParametrosComissao();
+            return dispatcher.ConsultarParametrosComissao();
         }               
 
         public void AtualizarParametrosComissao(ParametrosComissao pParametros)
         {
-            DispatcherParametrosComissao r = new DispatcherParametrosComissao();
+            DispatcherParametrosComissao dispatcher = new DispatcherParametrosComissao();
 
-            r.AtualizarParametrosComissao(pParametros);             
+            dispatcher.AtualizarParametrosComissao(pParametros);             
         }
     }
 }

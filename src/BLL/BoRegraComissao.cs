@@ -11,32 +11,32 @@ namespace TELVOVIO.BPOCmss.BLL
     {
         public RegrasComissao ConsultarListaRegraComissao()
         {
-            DispatcherRegraComissao q = new DispatcherRegraComissao();
-            return q.ConsultarListaRegraComissao();
+            DispatcherRegraComissao dispatcher = new DispatcherRegraComissao();
+            return dispatcher.ConsultarListaRegraComissao();
         }
 
         public RegrasComissao ConsultarRegraComissao_ListaPaginada(string pNomeRegra, char pVigencia, int pStartRow, int pMaxRows)
         {
-            DispatcherRegraComissao q = new DispatcherRegraComissao();
-            return q.ConsultarRegraComissao_ListaPaginada(pNomeRegra, pVigencia, pStartRow, pMaxRows);
+            DispatcherRegraComissao dispatcher = new DispatcherRegraComissao();
+            return dispatcher.ConsultarRegraComissao_ListaPaginada(pNomeRegra, pVigencia, pStartRow, pMaxRows);
         }
 
         public int ConsultarRegraComissao_QtdListaPaginada(string pNomeRegra, char pVigencia)
         {
-            DispatcherRegraComissao q = new DispatcherRegraComissao();
-            return q.ConsultarRegraComissao_QtdListaPaginada(pNomeRegra, pVigencia);
+            DispatcherRegraComissao dispatcher = new DispatcherRegraComissao();
+            return dispatcher.ConsultarRegraComissao_QtdListaPaginada(pNomeRegra, pVigencia);
         }
 
         public RegraComissao ConsultarRegraComissao(int pCodigoRegra)
         {
-            DispatcherRegraComissao q = new DispatcherRegraComissao();
-            return q.ConsultarRegraComissao(pCodigoRegra);
+            DispatcherRegraComissao dispatcher = new DispatcherRegraComissao();
+            return dispatcher.ConsultarRegraComissao(pCodigoRegra);
         }
 
         public bool ExisteRegraComissaoBackOffice(int pCodigoBackOffice)
         {
-            DispatcherRegraComissao q = new DispatcherRegraComissao();
-            return q.ExisteRegraComissaoBackOffice(pCodigoBackOffice);
+            DispatcherRegraComissao dispatcher = new DispatcherRegraComissao();
+            return dispatcher.ExisteRegraComissaoBackOffice(pCodigoBackOffice);
         }
 
         public void IncluirRegraComissao(int pCodigoRegra, int pCodigoBackOffice, string pNomeRegra, RegraComissaoTabelas pTabelasRegra,
@@ -78,8 +78,8 @@ namespace TELVOVIO.BPOCmss.BLL
 
         public DataSet ConsultarRegrasComissaoPromotora(int pCodigoBackOffice, int pCodigoPromotora, DateTime pDataReferencia)
         {
-            DispatcherRegraComissao q = new DispatcherRegraComissao();
-            return q.ConsultarRegrasComissaoPromotora(pCodigoBackOffice, pCodigoPromotora, pDataReferencia);
+            DispatcherRegraComissao dispatcher = new DispatcherRegraComissao();
+            return dispatcher.ConsultarRegrasComissaoPromotora(pCodigoBackOffice, pCodigoPromotora, pDataReferencia);
         }
     }
 }

@@ -169,15 +169,15 @@ namespace TELVOVIO.BPOCmss.DAL
             object[] parametros = { pCodigoComissionado };
             DataSet dsPromotoraComissionado = AcessoTabelasCMSS.ObterRegistros(PROC_COMISSIONADO_PROMOTORA_CONSULTA, ref parametros);
 
-            CmssPromotoras CmssPromotoras = new CmssPromotoras();
+            CmssPromotoras promotoras = new CmssPromotoras();
             if (dsPromotoraComissionado.Tables.Count > 0 && dsPromotoraComissionado.Tables[0].Rows.Count > 0)
             {
                 foreach (DataRow dr in dsPromotoraComissionado.Tables[0].Rows)
                 {
-                    CmssPromotoras.Add(PreencherDataSetCmssPromotoras(dr));
+                    promotoras.Add(PreencherDataSetCmssPromotoras(dr));
                 }
             }
-            return CmssPromotoras;
+            return promotoras;
         }
 
         public bool ExisteComissionadoBackOffice(int pCodigoBackOffice)
@@ -218,12 +218,12 @@ namespace TELVOVIO.BPOCmss.DAL
 
         private CmssPromotora PreencherDataSetCmssPromotoras(DataRow dr)
         {
-            CmssPromotora CmssPromotora = new CmssPromotora();
-            CmssPromotora.CodigoBackOffice = Convert.ToInt32(dr["CPCODBACK"]);
-            CmssPromotora.CodigoComissionado = Convert.ToInt32(dr["CPCODCOM"]);
-            CmssPromotora.CodigoPromotora = Convert.ToInt32(dr["CPCODPROM"]);
-            CmssPromotora.NomePromotora = Convert.ToString(dr["CPNOMEPROM"]);
-            return CmssPromotora;
+            CmssPromotora promotora = new CmssPromotora();
+            promotora.CodigoBackOffice = Convert.ToInt32(dr["CPCODBACK"]);
+            promotora.CodigoComissionado = Convert.ToInt32(dr["CPCODCOM"]);
+            promotora.CodigoPromotora = Convert.ToInt32(dr["CPCODPROM"]);
+            promotora.NomePromotora = Convert.ToString(dr["CPNOMEPROM"]);
+            return promotora;
         }
 
         public DataSet GetDataSetToCSV(string pLoginUsuario)

@@ -39,17 +39,17 @@ namespace TELVOVIO.BPOCmss.DAL
 
             System.Data.DataSet ds = this.AcessoTabelasCMSS.ObterRegistros(PROC_REGRACOMISSAO_CONSULTA, ref chave);         
 
-            RegraComissao lista = null;
+            RegraComissao regraComissao = null;
             if (ds.Tables.Count > 0)
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    lista = new RegraComissao();
-                    lista = this.PreencherDataSetRegraComissao(ds.Tables[0].Rows[0]);
-                    lista.Detalhes = this.ConsultarRegraComissaoDetalhes(lista.CodigoRegra, lista.Sequencial);
-                    lista.Tabelas = this.ConsultarRegraComissaoTabelas(lista.CodigoRegra, lista.Sequencial);
+                    regraComissao = new RegraComissao();
+                    regraComissao = this.PreencherDataSetRegraComissao(ds.Tables[0].Rows[0]);
+                    regraComissao.Detalhes = this.ConsultarRegraComissaoDetalhes(regraComissao.CodigoRegra, regraComissao.Sequencial);
+                    regraComissao.Tabelas = this.ConsultarRegraComissaoTabelas(regraComissao.CodigoRegra, regraComissao.Sequencial);
                 }
 
-            return lista;
+            return regraComissao;
         }
 
         public RegrasComissao ConsultarListaRegraComissao()

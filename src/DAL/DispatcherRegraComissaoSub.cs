@@ -97,16 +97,16 @@ namespace TELVOVIO.BPOCmss.DAL
         /// <summary>
         /// Inclui ou atualiza um registro na tabela das regras de substituição (cópia).
         /// </summary>
-        /// <param name="pCodigoComissioado"></param>
+        /// <param name="pCodigoComissionado"></param>
         /// <param name="pCodigoRegra"></param>
         /// <param name="pCodigoBack"></param>
         /// <param name="pPercentual"></param>
         /// <returns></returns>
-        public int AtualizarOuInserir(int pCodigoComissioado, int pCodigoRegra, int pCodigoBack, double pPercentual, string pUsuarioLogado, string pRegraCalculo)
+        public int AtualizarOuInserir(int pCodigoComissionado, int pCodigoRegra, int pCodigoBack, double pPercentual, string pUsuarioLogado, string pRegraCalculo)
         {
             var parametros = new object[]
             {
-                pCodigoComissioado,
+                pCodigoComissionado,
                 pCodigoRegra,
                 pCodigoBack,
                 pPercentual,
@@ -126,11 +126,11 @@ namespace TELVOVIO.BPOCmss.DAL
         /// Consulta as Regras de Comissão do comissionado e regra  passado como parâmetro
         /// </summary>
         /// <returns></returns>
-        public RegraComissaoSub Consultar(int CodigoComissionado, int pCodigoRegra, int pCodigoBack)
+        public RegraComissaoSub Consultar(int pCodigoComissionado, int pCodigoRegra, int pCodigoBack)
         {
             var parametros = new object[]
             {
-                CodigoComissionado,
+                pCodigoComissionado,
                 pCodigoRegra,
                 pCodigoBack
             };

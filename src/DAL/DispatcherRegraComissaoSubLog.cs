@@ -18,13 +18,13 @@ namespace TELVOVIO.BPOCmss.DAL
         /// <summary>
         /// Consulta os logs da tabela tb_jd_cmss_td0362_regra_comissionado_sub_log para o código passado como parametro
         /// </summary>
-        /// <param name="pidNota"></param>
+        /// <param name="pIdRegraSub"></param>
         /// <returns></returns>
-        public RegraComissaoSubLogs ConsultarLogs(int pidNota)
+        public RegraComissaoSubLogs ConsultarLogs(int pIdRegraSub)
         {
             var parametros = new object[]
             {
-                pidNota
+                pIdRegraSub
             };
 
             var ds = AcessoTabelasCMSS.ObterRegistros(PROC_REGRASUB_LOG_LISTA, ref parametros);

@@ -15,9 +15,9 @@ namespace TELVOVIO.BPOCmss.DAL
         #endregion
 
         #region Métodos Públicos da Classe
-        public System.Data.DataSet ConsultarRelatorioDeComissoes(string pTipoData, System.DateTime pDataInicio, System.DateTime pDataFim, int pCodigoComissaionado)
+        public System.Data.DataSet ConsultarRelatorioDeComissoes(string pTipoData, System.DateTime pDataInicio, System.DateTime pDataFim, int pCodigoComissionado)
         {
-            object[] chave = new object[] { pTipoData, pDataInicio,pDataFim, pCodigoComissaionado };
+            object[] chave = new object[] { pTipoData, pDataInicio,pDataFim, pCodigoComissionado };
             System.Data.DataSet ds = this.AcessoTabelasCMSS.ObterRegistros(PROC_RELATORIO_COMISSOES, ref chave);
             return ds;
         }
