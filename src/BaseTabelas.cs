@@ -8,7 +8,7 @@ namespace TELVOVIO.BPOCmss
         #region Constructors
         public BaseTabelas()
         {
-            this.dados = TELVOVIO.Dados.FactoryDados.CreateDALDados("BPOCMSS");
+            this.dados = TELVOVIO.Dados.FactoryDados.CreateDALDados(DAL.Ambiente.SISTEMA_BPO_COMISSAO);
         }
 
         public BaseTabelas(string pNomeUDL)
@@ -23,7 +23,7 @@ namespace TELVOVIO.BPOCmss
             }
             else
             {
-                this.dados = TELVOVIO.Dados.FactoryDados.CreateDALDados("BPOCMSS");
+                this.dados = TELVOVIO.Dados.FactoryDados.CreateDALDados(DAL.Ambiente.SISTEMA_BPO_COMISSAO);
             }
         }
 

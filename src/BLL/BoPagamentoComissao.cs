@@ -218,7 +218,6 @@ namespace TELVOVIO.BPOCmss.BLL
             {
                 dispPagamentoComissao.CancelarPagamentoComissao(idPagamento);
             }
-            return;
         }
 
         public void CancelarPagamentoComissao(int pIdPagamento)
@@ -234,10 +233,8 @@ namespace TELVOVIO.BPOCmss.BLL
             {
                 throw new ArgumentException("Uma chave única deve ser gerada para comunicação com a QI");
             }
-           
-            var bo = new BoPagamentoComissao();
 
-            if (bo.ExistePagamentoQI(pPagamentoComissao.ChaveQI.Value))
+            if (ExistePagamentoQI(pPagamentoComissao.ChaveQI.Value))
             {
                 throw new ArgumentException("Já existe um pagamento com essa chave QI.");
             }

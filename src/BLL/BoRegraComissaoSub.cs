@@ -24,7 +24,7 @@ namespace TELVOVIO.BPOCmss.BLL
                 novaRegra = false;
                 if (regra.RegraCalculo != pRegraCalculo)
                 {
-                    dispatcherLog.IncluirLog(regra.IdRegraSub, DateTime.Now, pUsuarioLogado, "REGRA", converteRegraStr(regra.RegraCalculo.ToString()), converteRegraStr(pRegraCalculo));
+                    dispatcherLog.IncluirLog(regra.IdRegraSub, DateTime.Now, pUsuarioLogado, "REGRA", converteRegraStr(regra.RegraCalculo), converteRegraStr(pRegraCalculo));
                 }
                 if (regra.Percentual != pPercentual)
                 {

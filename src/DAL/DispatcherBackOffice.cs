@@ -58,7 +58,6 @@ namespace TELVOVIO.BPOCmss.DAL
             BackOfficeCmss backOffice = null;
             if (dsRetorno.Tables.Count > 0 && dsRetorno.Tables[0].Rows.Count > 0)
             {
-                backOffice = new BackOfficeCmss();
                 foreach (System.Data.DataRow row in dsRetorno.Tables[0].Rows)
                 {
                     backOffice = PreencherDataSetBackOffice(row);
@@ -95,7 +94,7 @@ namespace TELVOVIO.BPOCmss.DAL
                 CodigoBackOffice = Convert.ToInt32(dr["BOCODBACK"]),
                 NomeBackOffice = Convert.ToString(dr["BONOMEBACK"]),
                 TipoBackOffice = TiposCmss.ConverterTipoBackOffice(Convert.ToString(dr["BOTPSIST"])),
-                Ativo = Convert.ToString(dr["BOATIVO"]) == "S" ? true : false
+                Ativo = Convert.ToString(dr["BOATIVO"]) == "S"
             };
         }
 

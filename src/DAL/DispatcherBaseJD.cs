@@ -43,7 +43,7 @@ namespace TELVOVIO.BPOCmss.DAL
         {
             get
             {
-                return RetornaAcesso("BPOCMSS");
+                return RetornaAcesso(Ambiente.SISTEMA_BPO_COMISSAO);
             }
         }
 

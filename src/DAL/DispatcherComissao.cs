@@ -34,7 +34,7 @@ namespace TELVOVIO.BPOCmss.DAL
 
             var boPagamentos = new BLL.BoPagamentoComissao();
 
-            bool preencheMensagemValidacaoPagamentoComissao = pPreencheMensagemValidacaoPagamentoComissao && TELVOVIO.BPOCmss.DML.Funcionalidades.PagamentoComissaoQI;
+            bool preencheMensagemValidacaoPagamentoComissao = pPreencheMensagemValidacaoPagamentoComissao && Funcionalidades.PagamentoComissaoQI;
             if (preencheMensagemValidacaoPagamentoComissao)
             {
                 boPagamentos.LimparCacheComissionado();
@@ -69,7 +69,7 @@ namespace TELVOVIO.BPOCmss.DAL
                 }
 
                 if (pCarregaDetalhesPgto
-                    && comissao.DataPagamento != TELVOVIO.Util.Constantes.DataIndeterminada)
+                    && comissao.DataPagamento != Constantes.DataIndeterminada)
                 {
                     PagamentosComissao pagamentosComissao = boPagamentos.ConsultarPagamentosComissionado(comissao.CodigoComissionado, comissao.DataPagamento);
                     comissao.DetalhePagamento = pagamentosComissao?.FirstOrDefault(p => p.ValorPagamento == comissao.ValorLiquido);
@@ -118,7 +118,7 @@ namespace TELVOVIO.BPOCmss.DAL
                     comissao.DetalhePagamento = new PagamentoComissao
                     {
                         ValorPagamento = Convert.ToDouble(dr["PCVLRPGTO"]),
-                        StatusQI = (DML.TiposCmss.StatusPixQI)Convert.ToInt32(dr["PCSTATUSQI"]),
+                        StatusQI = (StatusPixQI)Convert.ToInt32(dr["PCSTATUSQI"]),
                         Observacao = Convert.ToString(dr["PCOBSERVACAO"]),
                         UsuarioResponsavel = Convert.ToString(dr["PCCUSUPGTO"])
                     };

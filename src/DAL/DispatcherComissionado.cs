@@ -84,7 +84,6 @@ namespace TELVOVIO.BPOCmss.DAL
             Comissionado comissionado = null;
             if (dsComissionado.Tables.Count > 0 && dsComissionado.Tables[0].Rows.Count > 0)
             {
-                comissionado = new Comissionado();
                 comissionado = PreencherDataSetComissionado(dsComissionado.Tables[0].Rows[0]);
             }
             return comissionado;

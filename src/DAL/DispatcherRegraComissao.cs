@@ -43,7 +43,6 @@ namespace TELVOVIO.BPOCmss.DAL
             if (ds.Tables.Count > 0)
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    regraComissao = new RegraComissao();
                     regraComissao = this.PreencherDataSetRegraComissao(ds.Tables[0].Rows[0]);
                     regraComissao.Detalhes = this.ConsultarRegraComissaoDetalhes(regraComissao.CodigoRegra, regraComissao.Sequencial);
                     regraComissao.Tabelas = this.ConsultarRegraComissaoTabelas(regraComissao.CodigoRegra, regraComissao.Sequencial);
@@ -242,7 +241,7 @@ namespace TELVOVIO.BPOCmss.DAL
             regraComissao.NomeRegra = Convert.ToString(dr["RCNOMEREGRA"]);
             regraComissao.DataInicio = Convert.ToDateTime(dr["RCDTINI"]);
             regraComissao.DataFim = Convert.ToDateTime(dr["RCDTFIM"]);
-            regraComissao.Ativo = Convert.ToString(dr["RCATIVO"]) == "S" ? true : false;
+            regraComissao.Ativo = Convert.ToString(dr["RCATIVO"]) == "S";
             regraComissao.DataDeCadastro = Convert.ToDateTime(dr["RCDTCAD"]);
             regraComissao.LoginCadastro = Convert.ToString(dr["RCUSUCAD"]);
 
